@@ -1,0 +1,2 @@
+namespace Image_Convert.Rul {
+}
