@@ -31,5 +31,19 @@ namespace DCAppleLib {
     [DispId(21)]
     bool Save();
   }
+
+  /// <summary>
+  /// Where GetKeyValue looks for a stored setting.
+  /// </summary>
+  public enum EStorageMode {
+    storeDefault
+  }
+
+  /// <summary>
+  /// The host's list of applications; OpenApplication gives the named application's info.
+  /// </summary>
+  public interface DirectAppList {
+    bool OpenApplication([In, MarshalAs(UnmanagedType.BStr)] string bstrAppName, out IDCAppInfo ppAppInfo);
+  }
   #endregion
 }

@@ -1,2 +1,7 @@
 namespace TDCOLib {
+  /// <summary>
+  /// Base interface of IDCO in the host's type library; nothing here calls its members.
+  /// </summary>
+  public interface ICustomTMDco {
+  }
 }

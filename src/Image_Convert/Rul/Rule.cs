@@ -1221,13 +1221,13 @@ namespace Image_Convert.Rul
                 case "DCOLocked":
                     if (rulesetGUI != null)
                     {
-                        rulesetGUI.SetDCOLocked(bValue: true);
+                        rulesetGUI.SetDCOLocked(bLocked: true);
                     }
                     break;
                 case "DCOUnlocked":
                     if (rulesetGUI != null)
                     {
-                        rulesetGUI.SetDCOLocked(bValue: false);
+                        rulesetGUI.SetDCOLocked(bLocked: false);
                     }
                     break;
                 case "Application":
