@@ -1092,7 +1092,11 @@ namespace Image_Convert.Rul
         public override int ShowRuleset()
         {
             Frame frame = new Frame(this);
+            // The dialog's own panel gets the events, such as Save, while it is open.
+            wpfRSUI embeddedGUI = rulesetGUI;
+            rulesetGUI = frame.rsui;
             bool? dialogResult = frame.ShowDialog();
+            rulesetGUI = embeddedGUI;
             if (!dialogResult.GetValueOrDefault() || !dialogResult.HasValue)
             {
                 return 2;

@@ -679,6 +679,7 @@ namespace Image_Convert.Rul
             // handler does not echo an event back to the caller.
             bFireLockBack = false;
             bDCOLocked = bLocked;
+            chkDCOLocked.IsChecked = bLocked;
             bFireLockBack = true;
         }
 
