@@ -300,9 +300,8 @@ namespace Image_Convert.Rul
         }
 
         /// <summary>
-        /// Writes every control into the ruleset and, when the password was read, the changed
-        /// password into the app service. Returns false without writing when no ruleset or bindings
-        /// exist.
+        /// Writes every control into the ruleset. Returns false without writing when no ruleset or
+        /// bindings exist.
         /// </summary>
         private bool savedata()
         {
@@ -310,15 +309,17 @@ namespace Image_Convert.Rul
                 return false;
             foreach (WpfSettingsControl con in SettingsControls)
                 con.Write(RS);
-            WriteAppServiceValues();
             return true;
         }
 
         private void Save()
         {
             if (savedata() == false) return;
+            // The password reaches the app service only here, when it was read and has changed.
+            WriteAppServiceValues();
             // A new snapshot after saving makes the saved state the baseline for the next
             // unsaved-changes check and the next Restore.
+            CreateAppServiceRestorePoint();
             PreviousSettings = SettingsToString();
             RS.Result = System.Windows.Forms.DialogResult.OK;
             RS.FireEvent("Save", System.Windows.Forms.DialogResult.OK);
@@ -638,8 +639,8 @@ namespace Image_Convert.Rul
             try
             {
                 // Both strings have the same layout and length because they are built from the
-                // same control list.
-                if (this.PreviousSettings != this.ControlsToString())
+                // same control list; the password box is compared with its restore point.
+                if (this.PreviousSettings != this.ControlsToString() || AppSvcSettingsHaveChanged())
                 {
                     MessageBoxResult saveChanges = MessageBox.Show(Properties.Resources.msgSaveChanges, Properties.Resources.titleUnsavedChanges, MessageBoxButton.YesNoCancel);
                     if (saveChanges == MessageBoxResult.Yes)
