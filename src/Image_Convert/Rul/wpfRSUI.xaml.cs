@@ -95,7 +95,7 @@ namespace Image_Convert.Rul
                 new WpfSettingsControl(rbStaticSource, "rbStaticSource"),
 
                 // new parameters for changes to output name generation
-		new WpfSettingsControl(rdoAlphadeciaml, "bHierarchical"),
+		new WpfSettingsControl(rdoAlphadecimal, "bHierarchical"),
 		new WpfSettingsControl(rdoSequential, "bSequential"),
 
                 new WpfSettingsControl(cmbMonotype, "cmbMonotype"),
@@ -110,7 +110,7 @@ namespace Image_Convert.Rul
                 new WpfSettingsControl(rbRLE_BW, "rbRLE_BW"),
                 new WpfSettingsControl(rbSource_BW, "rbSource_BW"),
                 new WpfSettingsControl(rbSource_C, "rbSource_C"),
-                new WpfSettingsControl(rbUncommpressed_C, "rbUncompressed_C"),
+                new WpfSettingsControl(rbUncompressed_C, "rbUncompressed_C"),
                 new WpfSettingsControl(rbUncompressed_BW, "rbUncompressed_BW"),
 
                 //UnZIP
