@@ -447,7 +447,7 @@ namespace Image_Convert.Rul
         void WriteToAppService(string sAppName, string appKey, string keyValue)
         {
             if (appKey == null || keyValue == null) return;
-            string tempObject;
+            string sNewVersion;
             DCAppleLib.IDCAppInfo oAppInfo = null;
 
             // Open app service instance for the application selected
@@ -474,7 +474,7 @@ namespace Image_Convert.Rul
                 }
 
                 // Lock the application for edit.
-                if (!oAppInfo.LockForEdit(oAppInfo.Version, out tempObject))
+                if (!oAppInfo.LockForEdit(oAppInfo.Version, out sNewVersion))
                 {
   			        MessageBox.Show(string.Format(Properties.Resources.msgErrASOpening, oAppInfo.GetLastError()), Properties.Resources.titleASError, MessageBoxButton.OK);
                     return;
@@ -598,7 +598,7 @@ namespace Image_Convert.Rul
         internal void SetCurrentSetupDCO(TDCOLib.IDCOSetupNode oSetupDCO)
         {
             // need to suppress FastDoc Update until all controls are loaded
-            // stored in ReadAppServicesValues()...
+            // stored in ReadAppServiceValues()...
             bool OldChangeSentToFastDoc = bChangeSentToFastDoc;
             // Suppresses "Updated" while the password box is filled, because its TextChanged
             // handler would otherwise report a change the user did not make; the previous flag
