@@ -1,10 +1,8 @@
 using DCAppleLib;
 using System;
-using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using TDCOLib;
-using Image_Convert.Rul;
 using Image_Convert.Rul.Properties;
 
 
@@ -95,10 +93,10 @@ namespace Image_Convert.Rul
                     // the index unchanged.
                     if (Alt != null && Alt is int[])
                     {
-                        int[] array = (int[])Alt;
-                        for (int i = 0; i < array.Length; i++)
+                        int[] codes = (int[])Alt;
+                        for (int i = 0; i < codes.Length; i++)
                         {
-                            if (array[i] == num)
+                            if (codes[i] == num)
                             {
                                 num = i;
                                 break;
@@ -171,10 +169,10 @@ namespace Image_Convert.Rul
                     int num = cmb.SelectedIndex;
                     if (Alt != null && Alt is int[])
                     {
-                        int[] array = (int[])Alt;
+                        int[] codes = (int[])Alt;
                         // Out-of-range positions, including -1 for no selection, store 0 rather
                         // than failing. For Alt {0, 2, 5}, position 1 stores 2.
-                        num = ((0 <= num && num < array.Length) ? array[num] : 0);
+                        num = ((0 <= num && num < codes.Length) ? codes[num] : 0);
                     }
                     RS.AppData(KeyName, num);
                 }
@@ -302,7 +300,7 @@ namespace Image_Convert.Rul
                 {
                     // Slider settings are read as strings here, so a stored double such as "150.5"
                     // comes back unrounded.
-                    text = RS.AppString(KeyName).ToString();
+                    text = RS.AppString(KeyName);
                 }
                 else if (TheControl is ComboBox)
                 {
@@ -339,16 +337,16 @@ namespace Image_Convert.Rul
                 else if (TheControl is CheckBox)
                 {
                     CheckBox checkBox = (CheckBox)TheControl;
-                    bool? flag = (bool?)((Alt != null && Alt is bool && (bool)Alt) ? (checkBox.IsChecked.HasValue ? new bool?(!checkBox.IsChecked.Value) : ((bool?)null)) : checkBox.IsChecked);
+                    bool? value = (Alt != null && Alt is bool && (bool)Alt) ? (checkBox.IsChecked.HasValue ? new bool?(!checkBox.IsChecked.Value) : ((bool?)null)) : checkBox.IsChecked;
                     // A null check state gives an empty string, because a null bool? gives "" from
                     // ToString.
-                    result = flag.ToString();
+                    result = value.ToString();
                 }
                 else if (TheControl is RadioButton)
                 {
                     RadioButton radioButton = (RadioButton)TheControl;
-                    bool? flag = (bool?)((Alt != null && Alt is bool && (bool)Alt) ? (radioButton.IsChecked.HasValue ? new bool?(!radioButton.IsChecked.Value) : ((bool?)null)) : radioButton.IsChecked);
-                    result = flag.ToString();
+                    bool? value = (Alt != null && Alt is bool && (bool)Alt) ? (radioButton.IsChecked.HasValue ? new bool?(!radioButton.IsChecked.Value) : ((bool?)null)) : radioButton.IsChecked;
+                    result = value.ToString();
                 }
                 else if (TheControl is Slider)
                 {
@@ -369,8 +367,8 @@ namespace Image_Convert.Rul
                         int num = cmb.SelectedIndex;
                         if (Alt != null && Alt is int[])
                         {
-                            int[] array = (int[])Alt;
-                            num = ((0 <= num && num < array.Length) ? array[num] : 0);
+                            int[] codes = (int[])Alt;
+                            num = ((0 <= num && num < codes.Length) ? codes[num] : 0);
                         }
                         result = num.ToString();
                     }
@@ -391,25 +389,24 @@ namespace Image_Convert.Rul
         private string CmbToString(ComboBox cmb)
         {
             string text = cmb.Text;
-            bool flag = true;
-            for (int i = 0; flag && i < cmb.Items.Count; i++)
+            bool notInList = true;
+            for (int i = 0; notInList && i < cmb.Items.Count; i++)
             {
                 if (text == (string)cmb.Items[i])
                 {
-                    flag = false;
+                    notInList = false;
                 }
             }
-            if (flag)
+            if (notInList)
             {
                 // Adds new text to the control's own list as a side effect, so it is kept as
                 // history.
                 cmb.Items.Insert(0, text);
             }
-            int num = 0;
             // Only the first 10 items are kept, so older history drops off.
-            for (int j = Math.Min(10, cmb.Items.Count); num < j; num++)
+            for (int i = 0, count = Math.Min(10, cmb.Items.Count); i < count; i++)
             {
-                text = text + "|" + cmb.Items[num];
+                text = text + Keys.CmbSplit + cmb.Items[i];
             }
             return text;
         }
@@ -421,11 +418,11 @@ namespace Image_Convert.Rul
         private void CmbFromString(ComboBox cmb, string strValues)
         {
             // Empty parts are dropped, so an empty string gives empty text and no items.
-            string[] array = strValues.Split(new string[1] { "|" }, StringSplitOptions.RemoveEmptyEntries);
-            string text = 0 < array.Length ? array[0] : "";
-            for (int i = 1; i < array.Length; i++)
+            string[] parts = strValues.Split(new string[1] { Keys.CmbSplit }, StringSplitOptions.RemoveEmptyEntries);
+            string text = 0 < parts.Length ? parts[0] : "";
+            for (int i = 1; i < parts.Length; i++)
             {
-                cmb.Items.Add(array[i]);
+                cmb.Items.Add(parts[i]);
             }
             cmb.Text = text;
         }
@@ -493,10 +490,10 @@ namespace Image_Convert.Rul
         /// </summary>
         internal static string FirstValue(string strComboBoxValues)
         {
-            string[] array = strComboBoxValues.Split(new string[1] { "|" }, StringSplitOptions.RemoveEmptyEntries);
-            if (0 < array.Length)
+            string[] parts = strComboBoxValues.Split(new string[1] { Keys.CmbSplit }, StringSplitOptions.RemoveEmptyEntries);
+            if (0 < parts.Length)
             {
-                return array[0];
+                return parts[0];
             }
             return "";
         }
