@@ -508,9 +508,9 @@ namespace Image_Convert.Rul
         {
             // Many options appear as both !x and x, or one per radio button, so the template can
             // switch each alternative on or off separately.
-            object[] obj = new object[101]
+            object[] args = new object[101]
             {
-                "1", Resources.RulesetName, Resources.Rule_qi, Resources.RuleName, AppString("RuleOpen"), AppString("RuleClose"), Resources.lblBitmapConversion, !AppBool("bBitMap"), Resources.lblTiffSplit, !AppBool("bSplitTiff"), 
+                Keys.RuleID, Resources.RulesetName, Resources.Rule_qi, Resources.RuleName, AppString("RuleOpen"), AppString("RuleClose"), Resources.lblBitmapConversion, !AppBool("bBitMap"), Resources.lblTiffSplit, !AppBool("bSplitTiff"), 
                 Resources.lblZipConversion, !AppBool("bZip"), Resources.lblPDFConversion, !AppBool("bPDF"), Resources.lblWordConversion, !AppBool("bWord"), Resources.lblOutlookConversion, !AppBool("bOutlook"), Resources.lblExcelConversion, !AppBool("bExcel"), 
                 Resources.lblHTMLConversion, !AppBool("bHTML"), Resources.lblRTFConversion, !AppBool("bRTF"), Resources.lblTXTConversion, !AppBool("bTXT"), !AppBool("bScanOk"), !AppBool("rbStatusDelete"), 
                 PatternHierarchical(), FileTypes(), bfiletype, DefaultDPI(), bdefaultdpi, bMonoType(), AppInt("cmbMonotype"), bThresholdValue, 
@@ -524,7 +524,7 @@ namespace Image_Convert.Rul
                 !AppBool("chkxlsgridlines"), AppBool("chkxlsgridlines"), bXLSscale(), AppString("slixlsscale"), bXLSres(), AppString("slixlsres"), XLSCompression(), bXLScompressiondefault, 
                 !AppBool("rbDeleteChild")
             };
-            return string.Format(Resources.Convert, obj);
+            return string.Format(Resources.Convert, args);
         }
 
         private bool PatternHierarchical()
@@ -1094,7 +1094,7 @@ namespace Image_Convert.Rul
             rulesetGUI = frame.rsui;
             bool? dialogResult = frame.ShowDialog();
             rulesetGUI = embeddedGUI;
-            if (!dialogResult.GetValueOrDefault() || !dialogResult.HasValue)
+            if (dialogResult != true)
             {
                 return 2;
             }
@@ -1146,7 +1146,7 @@ namespace Image_Convert.Rul
         /// </summary>
         public override void OnNewMapOnOpen(string strRuleID, string strNewMapOnOpen)
         {
-            if ("1" == strRuleID)
+            if (Keys.RuleID == strRuleID)
             {
                 AppData("RuleOpen", strNewMapOnOpen);
             }
@@ -1154,7 +1154,7 @@ namespace Image_Convert.Rul
 
         public override void OnNewMapOnClose(string strRuleID, string strNewMapOnClose)
         {
-            if ("1" == strRuleID)
+            if (Keys.RuleID == strRuleID)
             {
                 AppData("RuleClose", strNewMapOnClose);
             }
@@ -1162,7 +1162,7 @@ namespace Image_Convert.Rul
 
         public override string GetRuleMapOnOpen(string strRuleID)
         {
-            if ("1" == strRuleID)
+            if (Keys.RuleID == strRuleID)
             {
                 return AppString("RuleOpen");
             }
@@ -1171,7 +1171,7 @@ namespace Image_Convert.Rul
 
         public override string GetRuleMapOnClose(string strRuleID)
         {
-            if ("1" == strRuleID)
+            if (Keys.RuleID == strRuleID)
             {
                 return AppString("RuleClose");
             }
@@ -1198,25 +1198,25 @@ namespace Image_Convert.Rul
                 case "DCO":
                     if (oValue != null && oValue is IDCO && rulesetGUI != null)
                     {
-                        IDCO dCO = oValue as IDCO;
-                        string.Format("ID: \"{0}\" type: \"{1}\" status: \"{2}\" options: \"{3}\" text: \"{4}\"", dCO.ID, dCO.Type, dCO.Status, dCO.Options, dCO.Text);
-                        rulesetGUI.SetDCO(dCO);
+                        IDCO dco = oValue as IDCO;
+                        string.Format("ID: \"{0}\" type: \"{1}\" status: \"{2}\" options: \"{3}\" text: \"{4}\"", dco.ID, dco.Type, dco.Status, dco.Options, dco.Text);
+                        rulesetGUI.SetDCO(dco);
                     }
                     break;
                 case "CurrentSetupDCO":
                     if (oValue != null && oValue is IDCOSetupNode && rulesetGUI != null)
                     {
-                        IDCOSetupNode iDCOSetupNode = oValue as IDCOSetupNode;
-                        string.Format("name: \"{0}\" object type: \"{1}\"", iDCOSetupNode.Name, iDCOSetupNode.ObjectType);
-                        rulesetGUI.SetCurrentSetupDCO(iDCOSetupNode);
+                        IDCOSetupNode setupNode = oValue as IDCOSetupNode;
+                        string.Format("name: \"{0}\" object type: \"{1}\"", setupNode.Name, setupNode.ObjectType);
+                        rulesetGUI.SetCurrentSetupDCO(setupNode);
                     }
                     break;
                 case "CurrentDCO":
                     if (oValue != null && oValue is IDCO && rulesetGUI != null)
                     {
-                        IDCO dCO2 = oValue as IDCO;
-                        string.Format("ID: \"{0}\" type: \"{1}\" status: \"{2}\" options: \"{3}\" text: \"{4}\"", dCO2.ID, dCO2.Type, dCO2.Status, dCO2.Options, dCO2.Text);
-                        rulesetGUI.SetCurrentDCO(dCO2);
+                        IDCO currentDCO = oValue as IDCO;
+                        string.Format("ID: \"{0}\" type: \"{1}\" status: \"{2}\" options: \"{3}\" text: \"{4}\"", currentDCO.ID, currentDCO.Type, currentDCO.Status, currentDCO.Options, currentDCO.Text);
+                        rulesetGUI.SetCurrentDCO(currentDCO);
                     }
                     break;
                 case "DCOLocked":
@@ -1234,8 +1234,8 @@ namespace Image_Convert.Rul
                 case "Application":
                     if (oValue != null && oValue is IDCAppInfo && rulesetGUI != null)
                     {
-                        IDCAppInfo iDCAppInfo = oValue as IDCAppInfo;
-                        rulesetGUI.SetApplicationName(iDCAppInfo.Name);
+                        IDCAppInfo appInfo = oValue as IDCAppInfo;
+                        rulesetGUI.SetApplicationName(appInfo.Name);
                     }
                     break;
                 case "Workflow":
