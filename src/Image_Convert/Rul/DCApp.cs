@@ -1,2 +1,0 @@
-namespace Image_Convert.Rul {
-}
