@@ -649,7 +649,7 @@ namespace Image_Convert.Rul
                         Restore();
                     // Only Cancel blocks closing; Yes and No both allow it after saving or
                     // restoring.
-                    bCanClose = (saveChanges == MessageBoxResult.Cancel) ? false : true;
+                    bCanClose = saveChanges != MessageBoxResult.Cancel;
                 }
             }
             catch (Exception er)
